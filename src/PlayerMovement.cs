@@ -103,7 +103,7 @@ public class PlayerMovement : MonoBehaviour
         }
         // Blends toward climbSpeed along the input direction, or toward zero with no input; at t
         // >= 1 it snaps straight there.
-        playerVelocity.y = Mathf.Lerp(playerVelocity.y, climbSpeed * Mathf.Sign(playerVelocity.y) * ((moveInput.y == 0f) ? 0f : Mathf.Sign(moveInput.y)),
+        playerVelocity.y = Mathf.Lerp(playerVelocity.y, climbSpeed * ((moveInput.y == 0f) ? 0f : Mathf.Sign(moveInput.y)),
             climbTransitionSpeed * Time.deltaTime);
         mainRigidBody.velocity = playerVelocity;
 

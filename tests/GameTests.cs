@@ -72,12 +72,16 @@ public class GameTests
     }
 
     [Fact]
-    public void ClimbsALadderWithGravityOff()
+    public void ClimbsUpAndDownALadderWithGravityOff()
     {
         Frames("touch Climbing", "move 0 1", "");
         Assert.True(Body.velocity.y > 0f);
         Assert.Equal(0f, Body.gravityScale);
         Assert.True(Animator.GetBool("isClimbing"));
+        Frames("move 0 -1");
+        Assert.True(Body.velocity.y < 0f);
+        Frames("");
+        Assert.True(Body.velocity.y < 0f);
         Frames("move 0 0");
         Assert.Equal(0f, Body.velocity.y);
         Assert.Equal(0f, Animator.speed);
