@@ -42,7 +42,7 @@ public class Game
     public void Frame(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        var body = player.GetComponent<Collider2D>();
+        Collider2D body = player.GetComponent<CapsuleCollider2D>(), feet = player.GetComponent<BoxCollider2D>();
         switch (words.FirstOrDefault())
         {
             case null:
@@ -54,13 +54,13 @@ public class Game
                 player.SendMessage("OnJump", new InputValue(1f));
                 break;
             case "touch":
-                body.touching = player.GetComponent<BoxCollider2D>().touching = LayerMask.GetMask(words[1..]);
+                body.touching = feet.touching = LayerMask.GetMask(words[1..]);
                 break;
             case "coin":
-                coins.FirstOrDefault(c => c.activeSelf)?.SendMessage("OnTriggerEnter2D", body);
-                break;
             case "hit":
-                enemy.SendMessage("OnTriggerEnter2D", body);
+                var other = words[0] == "hit" ? enemy : coins.FirstOrDefault(c => c.activeSelf);
+                other?.SendMessage("OnTriggerEnter2D", body);
+                other?.SendMessage("OnTriggerEnter2D", feet);
                 break;
             case "edge":
                 enemy.SendMessage("OnTriggerExit2D");
@@ -75,9 +75,7 @@ public class Game
             var rigidbody = obj.GetComponent<Rigidbody2D>();
             rigidbody.velocity.y -= 9.81f * rigidbody.gravityScale * Time.deltaTime;
             if (obj.GetComponent<Collider2D>().IsTouchingLayers(LayerMask.GetMask("Ground")))
-            {
                 rigidbody.velocity.y = Math.Max(rigidbody.velocity.y, 0f);
-            }
             var position = obj.transform.position;
             obj.transform.position = new Vector2(position.x + rigidbody.velocity.x * Time.deltaTime, position.y + rigidbody.velocity.y * Time.deltaTime);
         }

@@ -2,13 +2,15 @@ using UnityEngine;
 
 public class Coin : MonoBehaviour
 {
+    private bool collected;
+
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (collision.tag == "Player")
+        if (collision.tag == "Player" && !collected)
         {
+            collected = true;
             GameState.instance.AddCoin();
-            // Destroying the coin right away keeps it from being counted twice while the player is
-            // still in its trigger.
+            // Destroy waits for the frame's end, so the flag stops a second collider counting it.
             Destroy(gameObject);
         }
     }

@@ -20,7 +20,7 @@ public class EnemyMovement : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.tag == "Player")
+        if (other.tag == "Player" && other is CapsuleCollider2D)
         {
             GameState.instance.RemoveCoin();
         }

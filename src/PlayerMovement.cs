@@ -54,7 +54,7 @@ public class PlayerMovement : MonoBehaviour
 
         if (value.isPressed)
         {
-            mainRigidBody.velocity += new Vector2(100f, 20f);
+            mainRigidBody.velocity += new Vector2(0f, jumpSpeed);
         }
     }
 

@@ -1,5 +1,4 @@
-// Stand-in for the parts of Unity's scripting API that src/ calls, as plain state; play/ drives it
-// in place of the engine.
+// Stand-in for the parts of Unity's API that src/ calls; play/ drives it in place of the engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,13 +44,8 @@ namespace UnityEngine
 
         public static int GetMask(params string[] layers)
         {
-            var mask = 0;
-            foreach (var layer in layers)
-            {
-                if (!names.Contains(layer)) names.Add(layer);
-                mask |= 1 << names.IndexOf(layer);
-            }
-            return mask;
+            names.AddRange(layers.Except(names).ToList());
+            return layers.Aggregate(0, (mask, layer) => mask | 1 << names.IndexOf(layer));
         }
     }
 
