@@ -61,8 +61,7 @@ public class PlayerMovement : MonoBehaviour
     void Walk()
     {
         // Only x comes from input; y is kept so gravity and jumps are left alone.
-        var playerMovement = new Vector2(moveInput.x * runSpeed, mainRigidBody.velocity.y);
-        mainRigidBody.velocity = playerMovement;
+        mainRigidBody.velocity = new Vector2(moveInput.x * runSpeed, mainRigidBody.velocity.y);
 
         var playerHorizontalSpeed = Mathf.Abs(mainRigidBody.velocity.x) > Mathf.Epsilon;
         mainAnimator.SetBool("isWalking", playerHorizontalSpeed);
