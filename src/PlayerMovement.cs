@@ -63,16 +63,16 @@ public class PlayerMovement : MonoBehaviour
         // Only x comes from input; y is kept so gravity and jumps are left alone.
         mainRigidBody.velocity = new Vector2(moveInput.x * runSpeed, mainRigidBody.velocity.y);
 
-        var playerHorizontalSpeed = Mathf.Abs(mainRigidBody.velocity.x) > Mathf.Epsilon;
-        mainAnimator.SetBool("isWalking", playerHorizontalSpeed);
+        var playerHasHorizontalSpeed = Mathf.Abs(mainRigidBody.velocity.x) > Mathf.Epsilon;
+        mainAnimator.SetBool("isWalking", playerHasHorizontalSpeed);
     }
 
     void FlipSprite()
     {
 
-        var playerHorizontalSpeed = Mathf.Abs(mainRigidBody.velocity.x) > Mathf.Epsilon;
+        var playerHasHorizontalSpeed = Mathf.Abs(mainRigidBody.velocity.x) > Mathf.Epsilon;
 
-        if (playerHorizontalSpeed)
+        if (playerHasHorizontalSpeed)
             transform.localScale = new Vector2(Mathf.Sign(mainRigidBody.velocity.x), 1);
     }
 
